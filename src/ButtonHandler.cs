@@ -31,7 +31,7 @@ public class ButtonHandler : MonoBehaviour {
 		GameObject[] cards=GameObject.FindGameObjectsWithTag("memory_card");
 		foreach(GameObject target in cards){
 			MemoryCard _card=target.GetComponent<MemoryCard>();
-			_card.Destroy01();
+			_card.DestroyCard();
 		}
 		Application.LoadLevel ("Title");
 	}

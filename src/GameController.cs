@@ -214,7 +214,7 @@ public class GameController : MonoBehaviour
                 {
                     i++;
                     MemoryCard _card = target.GetComponent<MemoryCard>();
-                    _card.Explosion01();
+                    _card.Explode();
                 }
 
                 GameObject[] targets2 = GameObject.FindGameObjectsWithTag("memory_card");
@@ -243,10 +243,10 @@ public class GameController : MonoBehaviour
                     PlayerPrefs.Save();
                 }
 
-                _firstRevealed.Effect01();
-                _secondRevealed.Effect01();
-                _firstRevealed.Explosion01();
-                _secondRevealed.Explosion01();
+                _firstRevealed.SetTransparent();
+                _secondRevealed.SetTransparent();
+                _firstRevealed.Explode();
+                _secondRevealed.Explode();
             }
             yield return new WaitForSeconds(.05f);
         }
@@ -257,11 +257,11 @@ public class GameController : MonoBehaviour
             int count = 3;
             while (count > 0)
             {
-                _firstRevealed.Effect01();
-                _secondRevealed.Effect01();
+                _firstRevealed.SetTransparent();
+                _secondRevealed.SetTransparent();
                 yield return new WaitForSeconds(.06f);
-                _firstRevealed.Effect02();
-                _secondRevealed.Effect02();
+                _firstRevealed.SetOpaque();
+                _secondRevealed.SetOpaque();
                 yield return new WaitForSeconds(.06f);
                 count--;
             }

@@ -81,25 +81,25 @@ public class MemoryCard : MonoBehaviour
         iTween.RotateTo(gameObject, iTween.Hash("y", 360, "time", .5f));
     }
 
-    public void Effect01()
+    public void SetTransparent()
     {
-        // Effect01 makes the sprite transparent; Effect02 makes it opaque again, used as a blink.
+        // Hides a matched card; with SetOpaque it makes the miss blink.
         spriteRenderer = GetComponent<SpriteRenderer>();
         spriteRenderer.color = new Color(1f, 1f, 1f, 0f);
     }
 
-    public void Effect02()
+    public void SetOpaque()
     {
         spriteRenderer = GetComponent<SpriteRenderer>();
         spriteRenderer.color = new Color(1f, 1f, 1f, 1f);
     }
 
-    public void Explosion01()
+    public void Explode()
     {
         Instantiate(explosion, transform.position, transform.rotation);
     }
 
-    public void Destroy01()
+    public void DestroyCard()
     {
         Destroy(this.gameObject);
     }

@@ -14,7 +14,7 @@ public class RestartController : MonoBehaviour
 		GameObject[] cards=GameObject.FindGameObjectsWithTag("memory_card");
 		foreach(GameObject target in cards){
 			MemoryCard _card=target.GetComponent<MemoryCard>();
-			_card.Destroy01();
+			_card.DestroyCard();
 		}
 		PlayerPrefs.SetInt ("stageKey",1);
         PlayerPrefs.SetInt("lastScoreKey", 0);
@@ -31,7 +31,7 @@ public class RestartController : MonoBehaviour
 		GameObject[] cards=GameObject.FindGameObjectsWithTag("memory_card");
 		foreach(GameObject target in cards){
 			MemoryCard _card=target.GetComponent<MemoryCard>();
-			_card.Destroy01();
+			_card.DestroyCard();
 		}
 		_stage = PlayerPrefs.GetInt ("stageKey", 1);
 		_stage = _stage + 1;
