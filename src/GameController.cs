@@ -106,7 +106,7 @@ public class GameController : MonoBehaviour
             }
             else
             {
-                card = Instantiate(originalCard) as MemoryCard;
+                card = Instantiate(originalCard);
             }
 
             int index = numbers[i];
@@ -208,20 +208,16 @@ public class GameController : MonoBehaviour
             {
                 gameOverPanel.SetActive(true);
 
-                GameObject[] targets3 = GameObject.FindGameObjectsWithTag("memory_card");
-                int i = 0;
-                foreach (GameObject target in targets3)
+                GameObject[] cardsToExplode = GameObject.FindGameObjectsWithTag("memory_card");
+                foreach (GameObject target in cardsToExplode)
                 {
-                    i++;
                     MemoryCard _card = target.GetComponent<MemoryCard>();
                     _card.Explode();
                 }
 
-                GameObject[] targets2 = GameObject.FindGameObjectsWithTag("memory_card");
-                int i2 = 0;
-                foreach (GameObject target in targets2)
+                GameObject[] cardsToHide = GameObject.FindGameObjectsWithTag("memory_card");
+                foreach (GameObject target in cardsToHide)
                 {
-                    i2++;
                     target.SetActive(false);
                 }
                 gameOver = true;
